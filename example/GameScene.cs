@@ -93,7 +93,7 @@ public static class GameScene
         pooler.pooledChunck = new List<GameObject>();
         new GameObject("ToastMessage").AddComponent<ToastMessage>();
         new GameObject("ModalDialog").AddComponent<ModalDialog>();
-        var light = new GameObject("Directional Light");
+        var light = new GameObject("DirectionalLight");
         light.AddComponent<Light>();
 
         var menu = new GameObject("Menu").AddComponent<Menu>();
@@ -156,7 +156,7 @@ public static class GameScene
 
         var cameraRig = new GameObject("CameraRig");
         cameraRig.transform.position = new Vector3(30, 20, -30);
-        var mainCamera = Child(cameraRig, "Main Camera");
+        var mainCamera = Child(cameraRig, "MainCamera");
         mainCamera.AddComponent<Camera>();
         var globalAudio = mainCamera.AddComponent<AudioSource>();
         var follow = cameraRig.AddComponent<CameraFollow>();
