@@ -133,6 +133,7 @@ public static class GameScene
         shop.popup = popup;
         shop.messagePopUp = message;
         shop.unlockPage = unlock;
+        shop.currentIndexScroll = -1;
         Fill(shop);
         shop.next.onClick.AddListener(shop.NextBoat);
         shop.back.onClick.AddListener(shop.BackBoat);

@@ -12,11 +12,11 @@ public class MessagePopUpPage : Page
     public void ShowPopUp(string description, CloseDelegate methodClose)
     {
         txtDescription.text = description;
-        // Listeners are rebuilt on every show. Closing pops this page, runs methodClose, then
-        // turns depth of field off.
+        // Listeners are rebuilt on every show. Closing pops this page, runs methodClose when one
+        // is given, then turns depth of field off.
         btnClose.onClick.RemoveAllListeners();
         btnClose.onClick.AddListener(menu.ShowBackPage);
-        btnClose.onClick.AddListener(() => { methodClose(); });
+        btnClose.onClick.AddListener(() => { methodClose?.Invoke(); });
         btnClose.onClick.AddListener(() => CameraEffectsManager.DefaultCenter.SetDepthOfField(false));
 
         CameraEffectsManager.DefaultCenter.SetDepthOfField(true);

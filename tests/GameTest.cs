@@ -27,4 +27,11 @@ public abstract class GameTest
         Assert.DoesNotContain("exception:", output.ToString());
         return output.ToString();
     }
+
+    /// <summary>Changes the save that the last run left, as the next start will load it.</summary>
+    protected static void ChangeSave(Action<PlayerData> change)
+    {
+        change(SaveManager.DefaultCenter.data);
+        SaveManager.DefaultCenter.Save();
+    }
 }

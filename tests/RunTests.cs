@@ -164,9 +164,7 @@ public class RunTests : GameTest
     /// <summary>Starts again with that boat owned and chosen in the save.</summary>
     string RunWith(int boat, string commands)
     {
-        SaveManager.DefaultCenter.data.listBoats[boat].unlocked = true;
-        SaveManager.DefaultCenter.data.BoatIndexSelected = boat;
-        SaveManager.DefaultCenter.Save();
+        ChangeSave(data => data.listBoats[data.BoatIndexSelected = boat].unlocked = true);
         return Run(commands);
     }
 }
