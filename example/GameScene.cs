@@ -9,6 +9,7 @@ using PersonalScripts;
 using UnityEngine;
 using UnityEngine.Audio;
 using UnityEngine.Events;
+using UnityEngine.PostProcessing;
 using UnityEngine.UI;
 
 public static class GameScene
@@ -79,10 +80,9 @@ public static class GameScene
         chestEffects.woosh = Clip("woosh");
         chestEffects.openChest = Clip("openChest");
         var stageItem = Engine.Prefab("StageItem");
-        var itemUI = stageItem.AddComponent<StageItemUI>();
+        var itemUI = Fill(stageItem.AddComponent<StageItemUI>(), nameof(StageItemUI.toolTip), nameof(StageItemUI.txtToolTip));
         itemUI.toolTip = Child(stageItem, "toolTip");
         itemUI.txtToolTip = Child(itemUI.toolTip, "txtToolTip").AddComponent<Text>();
-        Fill(itemUI);
 
         // The scene, in an order in which each Start finds what it reads.
         Fill(new GameObject("LanguageSetterManager").AddComponent<LanguageSetterManager>());
@@ -165,6 +165,7 @@ public static class GameScene
         follow.transformRot = mainCamera.transform;
         var effects = mainCamera.AddComponent<CameraEffectsManager>();
         effects.cameraFollow = follow;
+        effects.profile = new PostProcessingProfile { name = "PostProcessingProfile" };
         effects.listOffsetAngolationCamera = new[]
         {
             new AngolationCamera { pos = new Vector3(30, 20, -30), rot = new Vector3(16.8f, -45, 0) },

@@ -125,7 +125,7 @@ public static class Program
             if (text != null && text.text.Length > 0 && (page == null || pages.Contains(page)))
                 Engine.Print(PathOf(go) + ": " + text.text.Replace("\n", " / ").TrimEnd(' ', '/'));
         }
-        Engine.Print("sky: " + RenderSettings.skybox?.name + ", ambient: " + RenderSettings.ambientMode + " " + RenderSettings.ambientSkyColor);
+        Engine.Print("sky: " + Format(RenderSettings.skybox, 0) + ", ambient: " + RenderSettings.ambientMode + " " + RenderSettings.ambientSkyColor);
     }
 
     /// <summary>One object: active or not, its transform, and its components' public fields.</summary>

@@ -1,11 +1,13 @@
 using UnityEngine;
 using PersonalScripts;
+using UnityEngine.PostProcessing;
 
 public class CameraEffectsManager : MonoBehaviour
 {
     public AngolationCamera[] listOffsetAngolationCamera;
 
     public CameraFollow cameraFollow;
+    public PostProcessingProfile profile;
     public static CameraEffectsManager DefaultCenter;
 
     public float smoothing = 5f;
@@ -26,14 +28,17 @@ public class CameraEffectsManager : MonoBehaviour
     #region Others Effects
     public void SetDepthOfField(bool val)
     {
+        profile.depthOfField.enabled = val;
     }
 
     public void SetMotionBlur(bool val)
     {
+        profile.motionBlur.enabled = val;
     }
 
     public void SetBloom(bool val)
     {
+        profile.bloom.enabled = val;
     }
     #endregion
 

@@ -63,6 +63,7 @@ public class StagesManager : MonoBehaviour {
     /// <param name="indexStage"></param>
     public void SetDefaultStage(int indexStage) {
         SaveManager.DefaultCenter.data.stageIndexSelected = indexStage;
+        SaveManager.DefaultCenter.Save();
 
         currentStage.GetComponent<Stage_BaseClass>().RemoveStage();
         currentStage.GetComponent<Stage_BaseClass>().HidePreview();

@@ -11,7 +11,8 @@ public class StartTests : GameTest
         Assert.Contains("page: TitlePage (hidden)\npage: TutorialPage\n", output);
         Assert.Contains("TitlePage/txtRecordScore: record: 0 / distance: 0", output);
         Assert.Contains("LanguageSetterManager/txtBuy: buy", output);
-        Assert.Contains("sky: skyDay, ambient: Trilight", output);
+        Assert.Contains("sky: skyDay {", output);
+        Assert.Contains("ambient: Trilight RGBA(1.000, 1.000, 1.000, 1.000)", output);
         Assert.Contains("Speedy active, position (0.00, 0.00, 0.00)", output);
         Assert.Contains("Waves {target=Speedy, enabled=True}", output);
         Assert.True(File.Exists(Path.Combine(saves, "playerData")));
