@@ -154,6 +154,7 @@ public static class GameScene
         settings.sliderMusic.onValueChanged.AddListener(settings.SetMusicVolume);
         settings.sliderEffects.onValueChanged.AddListener(settings.SetEffectsVolume);
         settingsPage.btn = NewButton(settingsPage, "SaveSettings", () => { settings.SaveSettings(); menu.ShowBackPage(); });
+        settingsPage.btn.interactable = false;
 
         var cameraRig = new GameObject("CameraRig");
         cameraRig.transform.position = new Vector3(30, 20, -30);

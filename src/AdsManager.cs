@@ -4,6 +4,7 @@ using UnityEngine;
 using UnityEngine.Advertisements;
 using System;
 using UnityEngine.SceneManagement;
+using AutoLocalization;
 
 public class AdsManager : MonoBehaviour {
 
@@ -95,9 +96,12 @@ public class AdsManager : MonoBehaviour {
     }
 
     IEnumerator WaitForAd(string placementId, ShowOptions options) {
+        if (!Advertisement.IsReady(placementId))
+            loadingPage.ShowLoadingPage(LanguageManager.instance.GetMeaning("loading ads... ", LanguageSetterManager.DefaultCenter.language), StopAllCoroutines, () => options.resultCallback(ShowResult.Skipped));
         while (!Advertisement.IsReady(placementId))
             yield return null;
 
+        loadingPage.CloseIfIsOpen();
         Advertisement.Show(placementId, options);
     }
 

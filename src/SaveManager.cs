@@ -63,8 +63,9 @@ public class SaveManager : MonoBehaviour {
     }
 
     public void ResetSave() {
-        data = new PlayerData();
+        data = null;
         Save();
+        Awake();
     }
 
     public void Save() {

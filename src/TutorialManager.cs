@@ -12,6 +12,7 @@ public class TutorialManager : MonoBehaviour {
 	void Start () {
 		if(SaveManager.DefaultCenter.data.firstTimePlay){
 			SaveManager.DefaultCenter.data.firstTimePlay = false;
+			SaveManager.DefaultCenter.Save();
 			OpenTutorialPage();
 		}
 	}
