@@ -182,6 +182,7 @@ namespace UnityEngine
 
         public void SetParent(Transform newParent, bool worldPositionStays)
         {
+            if (newParent == parentTransform) return;
             Vector3 pos = position, scale = lossyScale;
             Quaternion rot = rotation;
             parentTransform?.children.Remove(this);
