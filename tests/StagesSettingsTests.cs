@@ -22,7 +22,7 @@ public class StagesSettingsTests : GameTest
         Assert.Contains("ambient: Flat RGBA(0.000, 0.000, 0.000, 1.000)", output);
         Assert.Contains("Light {intensity=2", output);
         Assert.Matches("Speedy/NightMode active(.|\n)*sky: skyDay(.|\n)*Speedy/NightMode inactive(.|\n)*Speedy/NightMode active", output);
-        var tints = Regex.Matches(output, @"_Tint: (RGBA\([^)]*\))").Select(m => m.Groups[1].Value).ToArray();
+        var tints = Tints(output);
         Assert.Equal(2, tints.Length);
         Assert.NotEqual(tints[0], tints[1]);
         Assert.Contains("sky: skyNight {", Run("show"));
@@ -65,7 +65,7 @@ public class StagesSettingsTests : GameTest
         Run("quit");
         ChangeSave(data => { data.listStage[2].unlocked = true; data.stageIndexSelected = 2; });
         var output = Run("click Play\nshow\n" + RunTests.Tiles(0, 0).Replace("click Play\n", "") + "wait 1\nshow");
-        var tints = Regex.Matches(output, @"_Tint: (RGBA\([^)]*\))").Select(m => m.Groups[1].Value).ToArray();
+        var tints = Tints(output);
         Assert.NotEqual(tints[0], tints[1]);
     }
 
@@ -101,4 +101,7 @@ public class StagesSettingsTests : GameTest
         Assert.Contains("SwitchAnim {isOn=False", output);
         Assert.True(Engine.SceneObjects.Single(o => o.name == "toggleAngle2").GetComponent<UnityEngine.UI.Toggle>().isOn);
     }
+
+    /// <summary>The skybox tints that the shows printed, in order.</summary>
+    static string[] Tints(string output) => Regex.Matches(output, @"_Tint: (RGBA\([^)]*\))").Select(m => m.Groups[1].Value).ToArray();
 }
