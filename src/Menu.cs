@@ -50,7 +50,10 @@ public class Menu : MonoBehaviour
         }
 
         ((Page)stackPage.Pop()).HidePage();
-        ((Page)stackPage.Peek()).ShowPage();
+        if (stackPage.Count > 0)
+            ((Page)stackPage.Peek()).ShowPage();
+        else if (initPage)
+            AddAndShowPage(initPage);
     }
     /// <summary>
     /// Hide current page but still in the stack page

@@ -85,7 +85,7 @@ public class PagesTests : GameTest
         Assert.DoesNotContain("currentPoints", file);
         Assert.Contains("\"currentPoints\":4", Encoding.UTF8.GetString(Convert.FromBase64String(file)));
 
-        Run("send SaveManager ResetSave");
+        Run("send SaveManager ResetSave\nclick Shop\nclick next");
         var output = Run("show");
         Assert.Contains("page: TutorialPage", output);
         Assert.Contains("record: 0 / distance: 0", output);
@@ -105,6 +105,10 @@ public class PagesTests : GameTest
         Assert.StartsWith(" (hidden)\npage: ShopPage\nLanguageSetterManager", shows[1]);
         Assert.Contains("page: EndGamePage\nLanguageSetterManager", output);
         Assert.Equal(2, shows.Length);
+
+        // Back from the only page on the stack falls back to the title.
+        output = Run("click TutorialPage/btnClose\nsend Menu ShowBackPage\nshow");
+        Assert.StartsWith("page: TitlePage\nLanguageSetterManager", output.Substring(output.IndexOf("page:")));
     }
 
     [Fact]
