@@ -121,7 +121,7 @@ public class StackController : MonoBehaviour
         // Seeded so that the crossing check in GoNext has a previous position on the first tap.
         oldPosXnewTile = newTile.transform.position.x;
 
-        CheckRecord();
+        CheckRecord(currentScore);
 
         GameSceneManager.DefaultCenter.UpdateScore(currentScore, currentDistance);
 
@@ -177,6 +177,7 @@ public class StackController : MonoBehaviour
 
     private void GoNext()
     {
+        int previousScore = currentScore;
 
         Vector3 posNewTile = newTile.position;
         Vector3 posCurrentTile = currentTile.position;
@@ -316,7 +317,7 @@ public class StackController : MonoBehaviour
         currentDistance += 1;
         GameSceneManager.DefaultCenter.UpdateScore(currentScore, currentDistance);
 
-        CheckRecord();
+        CheckRecord(previousScore);
 
 
         //About chunck removing 
@@ -329,17 +330,18 @@ public class StackController : MonoBehaviour
 
     }
 
-    private void CheckRecord()
+    private void CheckRecord(int previousScore)
     {
 
-        // The marker appears when the score equals the record exactly, and the sound plays when it
-        // is exactly one higher.
-        if (SaveManager.DefaultCenter.data.scoreRecord == currentScore)
+        // The marker appears when the score reaches the record or a step jumps over it, and the
+        // sound plays on the step that goes past it.
+        int record = SaveManager.DefaultCenter.data.scoreRecord;
+        if (record == currentScore || (previousScore < record && record < currentScore))
         {
             instaceNewRecord = Instantiate(prefabNewRecord, new Vector3(currentTile.position.x, 1.5f, currentTile.position.z + 7.5f), Quaternion.identity);
 
         }
-        else if (SaveManager.DefaultCenter.data.scoreRecord == currentScore - 1)
+        if (previousScore <= record && record < currentScore)
         {
             //We will play the audio for batter a New Record.
             globalAudioSource.PlayOneShot(newrecord);

@@ -32,7 +32,7 @@ public class RunTests : GameTest
         Assert.InRange(Camera.main.fieldOfView, 63.5f, 64f);
         var output = Run(Tiles(0, 0, 0, -20) + "wait 1.2\nshow GamePage/txtScore\nshow Speedy");
 
-        Assert.Contains("sound: powerup pitch 1.5\nvibrate: 100 ms\nsound: powerup pitch 2\nvibrate: 100 ms\nsound: powerup pitch 2.5\n", output);
+        Assert.Contains("sound: powerup pitch 1.5\nvibrate: 100 ms\nsound: newrecord\nsound: powerup pitch 2\nvibrate: 100 ms\nsound: powerup pitch 2.5\n", output);
         Assert.Contains("sound: cutTile\nvibrate: 100 ms", output);
         Assert.Contains("text=score: 9 / distance: 4", output);
         Assert.Matches(@"Speedy active, position \(-?[\d.]+, 0.00, 60.00\)", output);
@@ -42,6 +42,8 @@ public class RunTests : GameTest
         Assert.False(fallen.GetComponent<Rigidbody>().isKinematic);
         Assert.True(fallen.transform.position.y < -1);
         Assert.Equal(1.2f, fallen.transform.localScale.x + Tile(4).localScale.x, 3);
+        // The faded score texts leave the material that the other texts share as it was.
+        Assert.Equal(1f, GameSceneManager.DefaultCenter.txtScore.material.color.a);
     }
 
     [Fact]
@@ -125,11 +127,17 @@ public class RunTests : GameTest
     }
 
     [Fact]
-    public void TheRecordMarkerStandsAtTheRecordAndTheSoundPlaysOneAbove()
+    public void TheRecordMarkerStandsWhereTheScoreReachesTheRecordAndTheSoundPlaysPastIt()
     {
         Run(Tiles(0) + Miss + "click PopUpPage/btnNo");
         var output = Run(Tiles(0) + "show NewRecord\n" + Tap(-20, 1) + "wait 3.1");
         Assert.Contains("NewRecord active, position (0.00, 1.50, 22.50)", output);
+        Assert.Contains("sound: newrecord", output);
+        Assert.DoesNotContain(Engine.SceneObjects, o => o.name == "NewRecord");
+
+        // A perfect stop worth 2 jumps from 1, below the record of 2, to 3 above it.
+        output = Run(Tiles(-20, 0) + "show NewRecord\nwait 3.1");
+        Assert.Contains("NewRecord active", output);
         Assert.Contains("sound: newrecord", output);
         Assert.DoesNotContain(Engine.SceneObjects, o => o.name == "NewRecord");
     }
