@@ -17,7 +17,7 @@ public class ScoreTextScript : MonoBehaviour {
 
 	void Start () {
 		startTime = Time.time;
-		matTxtMsg = txtMsg.material;
+		matTxtMsg = txtMsg.material = new Material(txtMsg.material);
 	}
 
 	void Update () {

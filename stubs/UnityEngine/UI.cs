@@ -50,9 +50,11 @@ namespace UnityEngine.UI
 {
     public class Text : Behaviour
     {
+        static readonly Material defaultMaterial = new Material();
         Material ownMaterial;
         public string text = "";
-        public Material material => ownMaterial ?? (ownMaterial = new Material());
+        /// <summary>As in Unity, a text without its own material gives the default one that all texts share.</summary>
+        public Material material { get => ownMaterial ?? defaultMaterial; set => ownMaterial = value; }
     }
 
     public class Image : Behaviour
