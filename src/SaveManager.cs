@@ -29,6 +29,8 @@ public class SaveManager : MonoBehaviour {
     void Awake () {
         DateTime now = DateTime.Now;
         DateTime date = now.Date;
+        // The day's number since year 1, so that the same day of a later month counts as a new day.
+        int today = (date - DateTime.MinValue).Days;
 
         SaveGame.Encode = true;
         Load();
@@ -38,12 +40,12 @@ public class SaveManager : MonoBehaviour {
 
             data.firstTimePlay = true;
             data.vibrationEnabled = true;
-            data.daySave = date.Day;
+            data.daySave = today;
             data.cameraAngolationIndexSelected = 1;
             data.numberDailyRewaredVideoLeft = DataContainer.DefaultCenter.listBoats.numberDailyRewaredVideo;
             Save();
-        } else if (data.daySave != date.Day) {
-            data.daySave = date.Day;
+        } else if (data.daySave != today) {
+            data.daySave = today;
             data.numberDailyRewaredVideoLeft = DataContainer.DefaultCenter.listBoats.numberDailyRewaredVideo;
         }
         CheckSaveDataWithAsset();

@@ -86,7 +86,7 @@ public class ShopTests : GameTest
     public void ASaveFromAnEarlierDayGetsTheDailyVideosAgain()
     {
         Run("quit");
-        ChangeSave(data => { data.numberDailyRewaredVideoLeft = 0; data.daySave = DateTime.Now.Day % 28 + 1; });
+        ChangeSave(data => { data.numberDailyRewaredVideoLeft = 0; data.daySave -= 1; });
         Run("quit");
         Assert.Equal(3, SaveManager.DefaultCenter.data.numberDailyRewaredVideoLeft);
         ChangeSave(data => data.numberDailyRewaredVideoLeft = 1);
