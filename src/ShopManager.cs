@@ -3,7 +3,6 @@ using UnityEngine;
 using UnityEngine.Advertisements;
 using UnityEngine.UI;
 using AutoLocalization;
-using AutoLocalization.Examples;
 
 public class ShopManager : MonoBehaviour {
 	public List<int> boatsNotUnlocked = new List<int>();

@@ -1,6 +1,5 @@
 using UnityEngine;
 using AutoLocalization;
-using AutoLocalization.Examples;
 
 public class TutorialManager : MonoBehaviour {
 

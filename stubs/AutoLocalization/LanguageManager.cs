@@ -35,9 +35,3 @@ namespace AutoLocalization
             language != Languages.English && meanings.TryGetValue((key, language), out var meaning) ? meaning : key;
     }
 }
-
-namespace AutoLocalization.Examples
-{
-    /// <summary>The scripts only import this namespace.</summary>
-    public static class Examples { }
-}
