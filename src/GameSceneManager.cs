@@ -122,12 +122,10 @@ public class GameSceneManager : MonoBehaviour {
     public void Save() {
         SaveManager.DefaultCenter.data.currentPoints += (int)(score * multiplierScore);
 
-        int saveScoreRecord = SaveManager.DefaultCenter.data.scoreRecord;
-        if (score > saveScoreRecord)
+        if (score > SaveManager.DefaultCenter.data.scoreRecord)
             SaveManager.DefaultCenter.data.scoreRecord = score;
 
-        int currentDistanceRecord = SaveManager.DefaultCenter.data.distanceRecord;
-        if (distance > currentDistanceRecord)
+        if (distance > SaveManager.DefaultCenter.data.distanceRecord)
             SaveManager.DefaultCenter.data.distanceRecord = distance;
 
         StagesManager.DefaultCenter.CheckUnlockStage();

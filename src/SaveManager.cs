@@ -27,10 +27,8 @@ public class SaveManager : MonoBehaviour {
     }
 
     void Awake () {
-        DateTime now = DateTime.Now;
-        DateTime date = now.Date;
         // The day's number since year 1, so that the same day of a later month counts as a new day.
-        int today = (date - DateTime.MinValue).Days;
+        int today = (DateTime.Now.Date - DateTime.MinValue).Days;
 
         SaveGame.Encode = true;
         Load();

@@ -62,7 +62,7 @@ public class ShopManager : MonoBehaviour {
 				txtDescription.text = "?";
 				btnSelect.SetActive(false);
 			}else{
-				txtDescription.text = LanguageManager.instance.GetMeaning(DataContainer.DefaultCenter.listBoats.itemList[currentIndexScroll].description, LanguageSetterManager.DefaultCenter.language);;
+				txtDescription.text = LanguageManager.instance.GetMeaning(DataContainer.DefaultCenter.listBoats.itemList[currentIndexScroll].description, LanguageSetterManager.DefaultCenter.language);
 				btnSelect.SetActive(true);
 			}
 		}else{

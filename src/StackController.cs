@@ -241,10 +241,8 @@ public class StackController : MonoBehaviour
             //We will always use the mid point of the tile
             //We will check who's the border the least away, just to calculate better
 
-            float absDifPerOneNewPos = absDiference;
-
             //First we calculate the remain width
-            float remainDiameterX = diameterNewAndCurrentTile - absDifPerOneNewPos;
+            float remainDiameterX = diameterNewAndCurrentTile - absDiference;
 
             //To prevent unwanted Rigidbody Push and some random errors , we check if the gameobject has to be deleted
             if (remainDiameterX <= minDistanceBorderX)
@@ -273,7 +271,7 @@ public class StackController : MonoBehaviour
 
                 //Enable cube that falls
 
-                GameObject tmpCube = InstantiateChunck(new Vector3(borderRight.x + absDifPerOneNewPos / 2, 0, currentTile.position.z + DistanceTileZ), Quaternion.identity, new Vector3(absDifPerOneNewPos / DiameterTile, 1, currentTile.localScale.z), null).gameObject;
+                GameObject tmpCube = InstantiateChunck(new Vector3(borderRight.x + absDiference / 2, 0, currentTile.position.z + DistanceTileZ), Quaternion.identity, new Vector3(absDiference / DiameterTile, 1, currentTile.localScale.z), null).gameObject;
 
                 EnableRigidEffect(tmpCube, -transform.forward);
 
@@ -286,7 +284,7 @@ public class StackController : MonoBehaviour
 
 
                 //Instantiate chunck that falls
-                GameObject tmpCube = InstantiateChunck(new Vector3(borderLeft.x - absDifPerOneNewPos / 2, 0, currentTile.position.z + DistanceTileZ), Quaternion.identity, new Vector3(absDifPerOneNewPos / DiameterTile, 1, currentTile.localScale.z), null).gameObject;
+                GameObject tmpCube = InstantiateChunck(new Vector3(borderLeft.x - absDiference / 2, 0, currentTile.position.z + DistanceTileZ), Quaternion.identity, new Vector3(absDiference / DiameterTile, 1, currentTile.localScale.z), null).gameObject;
                 EnableRigidEffect(tmpCube, transform.forward);
 
             }

@@ -38,7 +38,7 @@ namespace PersonalScripts
             }
             if (willGrow)
             {
-                GameObject obj = (GameObject)Instantiate(GameObj);
+                GameObject obj = Instantiate(GameObj);
                 // The new object stays in the pool and is reused once it is deactivated.
                 pooledObject.Add(obj);
                 return obj;
