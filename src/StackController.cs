@@ -96,7 +96,7 @@ public class StackController : MonoBehaviour
         currentDistance = 0;
         countToGrowTile = 0;
 
-        tileSpeed = 1;
+        tileSpeed = minTileSpeed;
         
         // The tile slides up to this far to either side of the current tile, so 15 * 2 = 30 units.
         distanceMovementExtremity = DiameterTile * maxSize;
@@ -374,7 +374,7 @@ public class StackController : MonoBehaviour
 
         // The tile spawns one step ahead at z + 15, and MoveTile places it on its starting side at
         // once.
-        newTile = InstantiateChunck(new Vector3(currentTile.position.x - DiameterTile * maxSize, 0, currentTile.position.z + 15), Quaternion.identity, new Vector3(currentSizeX, 1, currentTile.localScale.z), transform);
+        newTile = InstantiateChunck(new Vector3(currentTile.position.x - DiameterTile * maxSize, 0, currentTile.position.z + DistanceTileZ), Quaternion.identity, new Vector3(currentSizeX, 1, currentTile.localScale.z), transform);
         MoveTile();
 
 
