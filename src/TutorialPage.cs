@@ -21,9 +21,9 @@ public class TutorialPage : Page
     /// Next and Back only run their callbacks and never change pages. The caller is expected to
     /// update the content through ShowStep. Only Close pops the page.
     /// </summary>
-    public void ShowPopUp(string tip, string counterSteps, Sprite Step, bool tapIcon, bool wrongIcon, YesOrNoDelegate methodNext, YesOrNoDelegate methodBack)
+    public void ShowPopUp(string tip, string counterSteps, Sprite spriteStep, bool tapIcon, bool wrongIcon, YesOrNoDelegate methodNext, YesOrNoDelegate methodBack)
     {
-        ShowStep(tip, counterSteps, Step, tapIcon, wrongIcon);
+        ShowStep(tip, counterSteps, spriteStep, tapIcon, wrongIcon);
         btnClose.onClick.RemoveAllListeners();
         btnNext.onClick.RemoveAllListeners();
         btnBack.onClick.RemoveAllListeners();
@@ -41,11 +41,11 @@ public class TutorialPage : Page
     /// This can be called while the page is open to change the content without rebinding the
     /// buttons.
     /// </summary>
-    public void ShowStep(string tip, string counterSteps, Sprite Step, bool tapIcon, bool wrongIcon)
+    public void ShowStep(string tip, string counterSteps, Sprite spriteStep, bool tapIcon, bool wrongIcon)
     {
         txtTips.text = tip;
         txtCounterSteps.text = counterSteps;
-        imgStep.GetComponent<Image>().sprite = Step;
+        imgStep.GetComponent<Image>().sprite = spriteStep;
         TapAnimation.SetActive(tapIcon);
         WrongAnimation.SetActive(wrongIcon);
     }
