@@ -52,8 +52,8 @@ public class Menu : MonoBehaviour
         ((Page)stackPage.Pop()).HidePage();
         if (stackPage.Count > 0)
             ((Page)stackPage.Peek()).ShowPage();
-        else if (initPage)
-            AddAndShowPage(initPage);
+        else
+            ShowBackPage();
     }
     /// <summary>
     /// Hide current page but still in the stack page
